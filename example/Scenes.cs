@@ -158,7 +158,7 @@ public static class Scenes
         Gameplay_Script_Handler game = Add<Gameplay_Script_Handler>("HUD");
         GameObject hud = game.gameObject;
         game.loadingScreenObject = Make("Loading Screen", hud, false);
-        Add<Text>("Hint", game.loadingScreenObject).gameObject.AddComponent<Hint_Populate_Data>().hint_data = new[] {
+        Add<Text>("Loading Hint", game.loadingScreenObject).gameObject.AddComponent<Hint_Populate_Data>().hint_data = new[] {
             "Sprint to close in on an enemy.", "Crouch to pass unseen.", "Switch weapons to fight with two swords." };
 
         game.objective_dailoug = Make("Objective Dialog", hud, false);
