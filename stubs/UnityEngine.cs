@@ -160,11 +160,10 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public AudioClip clip;
-        public bool loop, isPlaying;
+        public bool loop;
 
         public void Play()
         {
-            isPlaying = true;
             Debug.Log("Sound: playing " + clip.name + (loop ? ", looped" : ""));
         }
 
@@ -175,19 +174,17 @@ namespace UnityEngine
 
         public void Pause()
         {
-            isPlaying = false;
             Debug.Log("Sound: " + clip.name + " paused");
         }
 
         public void UnPause()
         {
-            isPlaying = true;
             Debug.Log("Sound: " + clip.name + " resumed");
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            Debug.Log("Sound: " + clip.name + " stopped");
         }
     }
 
