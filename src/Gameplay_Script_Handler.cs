@@ -95,7 +95,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
     }
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && !level_complete_or_fail_event)
         {
             pause_game_play();
         }

@@ -42,6 +42,7 @@ public class PlayerWeaponManager : MonoBehaviour
 
 
             if (temp == 1) {
+                this.gameObject.GetComponent<vMeleeManager>().leftWeapon = null;
                 this.gameObject.GetComponent<vMeleeManager>().rightWeapon = allRightWeapon[GameConstants.swordNumber].transform.GetChild(0).GetComponent<vMeleeWeapon>();
                 allRightWeapon[GameConstants.swordNumber].SetActive(true);
             }

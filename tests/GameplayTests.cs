@@ -177,6 +177,11 @@ public class GameplayTests
         Assert.Equal(1, Time.timeScale);
         Assert.False(game.pause_dailoug.activeSelf);
         Assert.True(game.Map_Player.activeSelf);
+
+        // The back key opens no pause over an end screen.
+        game.level_fail_dailoug("fail");
+        Play.Key(KeyCode.Escape);
+        Assert.False(game.pause_dailoug.activeSelf);
     }
 
     [Fact]
@@ -230,6 +235,11 @@ public class GameplayTests
         Assert.Null(melee.leftWeapon);
         Assert.Null(melee.rightWeapon);
         Assert.Same(player.PunchSprite, player.SwitchBtn.sprite);
+
+        // Mode 1 after a pickup's mode 3 drops the left weapon.
+        player.assignWeapon(3);
+        player.switchWeapon();
+        Assert.Null(melee.leftWeapon);
     }
 
     [Fact]

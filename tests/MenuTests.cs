@@ -129,6 +129,7 @@ public class MenuTests
         {
             menu.changeQuality_Settings(option);
             Assert.Equal(levels[option - 1], QualitySettings.GetQualityLevel());
+            Assert.Equal(option == 3 ? 2 : 0, QualitySettings.antiAliasing);
             for (int i = 0; i < 3; i++)
                 Assert.Equal(i == option - 1, checks[i].activeSelf);
         }
