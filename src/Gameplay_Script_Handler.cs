@@ -137,15 +137,15 @@ public class Gameplay_Script_Handler : MonoBehaviour
     }
 
     /// <summary>
-    /// temp true completes the level and false fails it. The wait is in scaled time, so if a pause
-    /// drops timeScale to 0.0000001 first, 3 seconds stretch to 30,000,000 real seconds until play
-    /// resumes.
+    /// complete true completes the level and false fails it. The wait is in scaled time, so if a
+    /// pause drops timeScale to 0.0000001 first, 3 seconds stretch to 30,000,000 real seconds until
+    /// play resumes.
     /// </summary>
-    public IEnumerator DelayWaitDied(bool temp)
+    public IEnumerator DelayWaitDied(bool complete)
     {
         yield return new WaitForSeconds(3f);
 
-        if (temp)
+        if (complete)
             level_complete_dailoug();
 		else
             level_fail_dailoug("You have got killed by enemies, Better luck next time.");
@@ -165,9 +165,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
             sprintButton.sprite = sprint[0];
         }
 
-    public void crouchToggle (bool temp)
+    public void crouchToggle (bool crouching)
     {
-        if (temp)
+        if (crouching)
             CrouchButton.sprite = crouch [1];
         else
             CrouchButton.sprite = crouch [0];
@@ -193,9 +193,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
         gp_3.SetActive(true);
     }
 
-    void objective_text(string temp)
+    void objective_text(string objective)
     {
-        objective_dailoug.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = temp;
+        objective_dailoug.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = objective;
     }
     public void Ok_dailoug_pressed()
     {
@@ -274,7 +274,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         level_complete.SetActive(true);
     }
 
-    public void level_fail_dailoug(string temp)
+    public void level_fail_dailoug(string failText)
     {
         // The latch also stops a late DelayWaitDied or a test flag from opening a second end
         // screen.
@@ -289,7 +289,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             }
             Map_Player.SetActive(false);
 
-            levelFailtext.text = temp;
+            levelFailtext.text = failText;
 
             hide_all_game_play_buttons();
 

@@ -197,19 +197,19 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     }
 
     //MenuScreen Dialogues Functions
-    public void aboutUsDialoug(bool temp)
+    public void aboutUsDialoug(bool show)
     {
-        if (temp)
+        if (show)
             aboutUs_Dialoug.SetActive(true);
-        else if (!temp)
+        else if (!show)
             aboutUs_Dialoug.SetActive(false);
     }
 
-    public void settingsDialoug(bool temp)
+    public void settingsDialoug(bool show)
     {
-        if (temp)
+        if (show)
             settings_Dialoug.SetActive(true);
-        else if (!temp)
+        else if (!show)
             settings_Dialoug.SetActive(false);
     }
     //For Rate Button
@@ -256,11 +256,11 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 
 
     //Update Quality Settings
-    public void changeQuality_Settings(int temp)
+    public void changeQuality_Settings(int option)
     {
         // Options 1, 2 and 3 map to quality levels 1, 3 and 5; any other value changes nothing.
         // Passing false skips the expensive changes while switching.
-        switch (temp)
+        switch (option)
         {
             case 1:
                   QualitySettings.SetQualityLevel(1, false);

@@ -17,11 +17,11 @@ public class PlayerWeaponManager : MonoBehaviour
     }
 
     /// <summary>
-    /// temp picks a mode: 0 is unarmed, 1 is the sword in the right hand, 2 is allLeftWeapons[0]
-    /// plus that sword, and 3 is a left sword plus allRightWeapon[swordNumber + 4]. Everything is
-    /// hidden first, so only the chosen weapons show.
+    /// mode 0 is unarmed, 1 is the sword in the right hand, 2 is allLeftWeapons[0] plus that sword,
+    /// and 3 is a left sword plus allRightWeapon[swordNumber + 4]. Everything is hidden first, so
+    /// only the chosen weapons show.
     /// </summary>
-    public void assignWeapon(int temp)
+    public void assignWeapon(int mode)
     {
         SwitchBtn.sprite = SwordSprite;
 
@@ -37,17 +37,17 @@ public class PlayerWeaponManager : MonoBehaviour
 
         // Values above 3 hide all weapons and show the sword sprite, but leave vMeleeManager's
         // weapons as they were.
-        if (temp != 0)
+        if (mode != 0)
         {
 
 
-            if (temp == 1) {
+            if (mode == 1) {
                 this.gameObject.GetComponent<vMeleeManager>().leftWeapon = null;
                 this.gameObject.GetComponent<vMeleeManager>().rightWeapon = allRightWeapon[GameConstants.swordNumber].transform.GetChild(0).GetComponent<vMeleeWeapon>();
                 allRightWeapon[GameConstants.swordNumber].SetActive(true);
             }
 
-            if (temp == 2) {
+            if (mode == 2) {
                 this.gameObject.GetComponent<vMeleeManager>().leftWeapon = allLeftWeapons[0].transform.GetChild(0).GetComponent<vMeleeWeapon>();
                 allLeftWeapons[0].SetActive(true);
 
@@ -57,7 +57,7 @@ public class PlayerWeaponManager : MonoBehaviour
 
             // Example: swordNumber 2 uses allLeftWeapons[2] and allRightWeapon[6], so
             // allRightWeapon needs swordNumber + 5 entries.
-            if (temp == 3)
+            if (mode == 3)
             {
                 this.gameObject.GetComponent<vMeleeManager>().leftWeapon = allLeftWeapons[GameConstants.swordNumber].transform.GetChild(0).GetComponent<vMeleeWeapon>();
                 allLeftWeapons[GameConstants.swordNumber].SetActive(true);
