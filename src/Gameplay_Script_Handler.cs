@@ -204,13 +204,13 @@ public class Gameplay_Script_Handler : MonoBehaviour
             SoundManager_Script._instance.buttonClickSound();
 
         // The gameplay buttons appear 2 seconds after the objective is dismissed.
-        StartCoroutine(disable_game_play_buttons_on_start(2));
+        StartCoroutine(enable_game_play_buttons_on_start(2));
 
         Map_Player.SetActive(true);
     }
-    IEnumerator disable_game_play_buttons_on_start(float disable_time)
+    IEnumerator enable_game_play_buttons_on_start(float delay_time)
     {
-        yield return new WaitForSeconds(disable_time);
+        yield return new WaitForSeconds(delay_time);
         show_all_game_play_buttons();
     }
 
