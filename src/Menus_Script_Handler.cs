@@ -18,7 +18,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     public Image privacyButton;
     public GameObject aboutUs_Dialoug, aboutUsButton;
     public string aboutUs_text;
-    public UnityEngine.UI.Text aboutUs_Text_UI;
+    public Text aboutUs_Text_UI;
     public GameObject settings_Dialoug;
     public GameObject lowCheck, mediumCheck, highCheck;
     public GameObject[] level;
@@ -400,7 +400,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 
     void initializeSwordSelection()
     {
-        coinsText.text = string.Empty+GameConstants.getCoins();
+        coinsText.text = GameConstants.getCoins().ToString();
 
         for (int i = 0; i < swordsButton.Length; i++)
         {
@@ -418,7 +418,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         {
             GameConstants.setCoins(GameConstants.getCoins() - swordsPrice);
             GameConstants.setSwordOwned(swordNo);
-            coinsText.text = string.Empty+GameConstants.getCoins();
+            coinsText.text = GameConstants.getCoins().ToString();
             swordsSelection(swordNo);
         }
     }
