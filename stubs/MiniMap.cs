@@ -11,7 +11,7 @@ public class bl_MiniMapItem : MonoBehaviour
     // The item's icon on the map.
     public GameObject marker;
 
-    public void DestroyItem(bool inmediate)
+    public void DestroyItem(bool immediate)
     {
         Destroy(marker);
     }
