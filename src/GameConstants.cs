@@ -32,14 +32,14 @@ public class GameConstants
         setCoins(getCoins() + levelReward);
     }
 
-    public static int getSwordOwned(int swordNo)
+    public static int getSwordNumber(int swordNo)
     {
         if (swordNo == 1)
             return 1;
         return PlayerPrefs.GetInt("Sword" + swordNo);
     }
 
-    public static void setSwordOwned(int swordNo)
+    public static void setSwordNo(int swordNo)
     {
         PlayerPrefs.SetInt("Sword" + swordNo, 1);
     }

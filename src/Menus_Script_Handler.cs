@@ -348,7 +348,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     {
         initializeSwordSelection();
 
-        if (GameConstants.getSwordOwned(swordNo) == 1)
+        if (GameConstants.getSwordNumber(swordNo) == 1)
         {
             GameConstants.swordNumber = swordNo;
             swordsButton[swordNo - 1].transform.GetChild(1).gameObject.SetActive(true);
@@ -404,7 +404,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 
         for (int i = 0; i < swordsButton.Length; i++)
         {
-            if (GameConstants.getSwordOwned(i + 1) == 1)
+            if (GameConstants.getSwordNumber(i + 1) == 1)
             {
                 swordsButton[i].transform.GetChild(0).GetComponent<Text>().text = "Equip";
                 swordsButton[i].transform.GetChild(1).gameObject.SetActive(false);
@@ -417,7 +417,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         if (swordsPrice <= GameConstants.getCoins())
         {
             GameConstants.setCoins(GameConstants.getCoins() - swordsPrice);
-            GameConstants.setSwordOwned(swordNo);
+            GameConstants.setSwordNo(swordNo);
             coinsText.text = GameConstants.getCoins().ToString();
             swordsSelection(swordNo);
         }

@@ -112,7 +112,7 @@ public class MenuTests
 
         menu.swordsSelection(4);
         Assert.Equal(1499, GameConstants.getCoins());
-        Assert.Equal(0, GameConstants.getSwordOwned(4));
+        Assert.Equal(0, GameConstants.getSwordNumber(4));
         Assert.Equal(3, GameConstants.swordNumber);
         Assert.Equal("1500", menu.swordsButton[3].transform.GetChild(0).GetComponent<Text>().text);
     }
